@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class GameOver : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+
+    void GoGameSelect()
+    {
+        Application.LoadLevel("Loading");
+    }
+
+    void MainScene()
+    {
+        Debug.Log("main");
+        Application.LoadLevel("GameStart");
+    }
+}
