@@ -21,6 +21,7 @@ public class GameResult : MonoBehaviour
         lenText.Commit();
 
         PlayerInfo.GetInstance().AddReslut();
+        PlayerInfo.GetInstance().AddStarCount(PlayerInfo.GetInstance().m_curStarCount);
     }
 	
 	// Update is called once per frame

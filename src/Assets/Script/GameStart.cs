@@ -9,6 +9,10 @@ public class GameStart : MonoBehaviour
     // Use this for initialization 
     void Start()
     {
+        SoundSprite = GameObject.Find("SoundBtn").GetComponent<tk2dSprite>();
+        MessageList.Add(GameObject.Find("About"));
+        MessageList.Add(GameObject.Find("Hightest"));
+        MessageList.Add(GameObject.Find("StarCount"));
     }
 
     // Update is called once per frame

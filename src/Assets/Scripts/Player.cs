@@ -150,7 +150,7 @@ public class Player : MonoBehaviour {
 		if(collision.collider.tag.CompareTo("SpeedUp") == 0)
 		{
 			Debug.Log("加速");
-			RoadControl curMap = GameObject.Find("Map").GetComponent<MapControl>().m_curRoad;
+			RoadControl curMap = GameObject.Find("Map").GetComponent<MapChange>().CurMap.GetComponent<MapControl>().m_curRoad;
 			if(!IsSpeedUp)
 			{
 				fPreSpeed = curMap.m_Speed;
@@ -220,7 +220,7 @@ public class Player : MonoBehaviour {
 		if(!IsSpeedUp)
 			return ;
 		  
-		System.Collections.Generic.List<GameObject> MapList = GameObject.Find("Map").GetComponent<MapControl>().MapList;
+		System.Collections.Generic.List<GameObject> MapList = GameObject.Find("Map").GetComponent<MapChange>().CurMap.GetComponent<MapControl>().MapList;
 		 
 		
 		foreach(GameObject map in MapList)

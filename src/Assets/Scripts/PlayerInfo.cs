@@ -2,6 +2,13 @@ using UnityEngine;
 
 public class PlayerInfo {
 	
+	public enum ToolType
+	{
+		Speed,
+		JumpCount,
+		Bigger,
+	};
+	
 	private static PlayerInfo _playerinfo = null;
 	
 	public static PlayerInfo GetInstance()
@@ -44,7 +51,7 @@ public class PlayerInfo {
 	
 	public int GetHightestScore()
 	{
-		return 0;
+		return GetRecord(1)[0];
 	}
 	
 	public void SetHightestScore()
