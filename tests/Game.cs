@@ -15,7 +15,6 @@ public static class Game
     {
         PlayerPrefs.DeleteAll();
         Restart();
-        PlayerInfo.GetInstance();
         Time.timeScale = 1;
         Host.quit = false;
         AndroidJavaObject.buyAnswer = "unpaid";
