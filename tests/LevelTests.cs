@@ -96,8 +96,8 @@ public class LevelTests
             FramesUntil(() => (blocks = current.GetComponent<MapControl>().GetBlockCount()) > 0 && change.CurMap != current);
             Assert.InRange(blocks, 5, 14);
             Assert.Same(Named("Map" + season), change.CurMap);
-            Assert.True(Named(season + "Plane").activeSelf);
-            Assert.Equal(1, new[] { "SpringPlane", "WinterPlane", "DryLandPlane" }.Count(name => Named(name).activeSelf));
+            Assert.True(Named(season + "Plane").activeInHierarchy);
+            Assert.Equal(1, new[] { "SpringPlane", "WinterPlane", "DryLandPlane" }.Count(name => Named(name).activeInHierarchy));
             Frames(30);
             Assert.InRange(At("Front").x, -1040, 500);
             Assert.NotEqual(new Vector3(0, 0, -10), At("tk2dCamera"));
