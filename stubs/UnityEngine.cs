@@ -30,12 +30,11 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
-        // A copy of the object (or of the object holding the component) with its components and children, in the scene.
-        public static T Instantiate<T>(T original) where T : Object
+        // A copy of the object holding the component, with its components and children, in the scene.
+        public static T Instantiate<T>(T original) where T : Component
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = source.Copy(null);
-            return (T)(original is GameObject ? (Object)copy : copy.components[source.components.IndexOf(original as Component)]);
+            GameObject copy = original.gameObject.Copy(null);
+            return (T)copy.components[original.gameObject.components.IndexOf(original)];
         }
 
         public static void Destroy(Object obj)

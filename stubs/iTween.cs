@@ -10,7 +10,7 @@ public class iTween : MonoBehaviour
 {
     string property;
     bool relative;
-    float factor = 1;
+    float factor;
     Hashtable args;
     Vector3 from, to;
     float elapsed, delay;
@@ -43,7 +43,6 @@ public class iTween : MonoBehaviour
     }
 
     static float Read(Hashtable args, string key, float otherwise) => args.ContainsKey(key) ? Convert.ToSingle(args[key]) : otherwise;
-    float Number(string key, float otherwise) => Read(args, key, otherwise);
 
     Vector3 Value
     {
@@ -68,11 +67,11 @@ public class iTween : MonoBehaviour
             begun = true;
             from = Value;
             Vector3 start = relative ? new Vector3() : from;
-            Vector3 amount = new Vector3(Number("x", start.x), Number("y", start.y), Number("z", start.z)) * factor;
+            Vector3 amount = new Vector3(Read(args, "x", start.x), Read(args, "y", start.y), Read(args, "z", start.z)) * factor;
             to = relative && property != "shake" ? from + amount : amount;
         }
         elapsed += Time.deltaTime;
-        float time = Number("time", 1);
+        float time = Read(args, "time", 1);
         float t = Math.Min(elapsed / time, 1);
         if (property == "shake")
             Value = t < 1 ? from + new Vector3(to.x * (UnityEngine.Random.value * 2 - 1), to.y * (UnityEngine.Random.value * 2 - 1), to.z * (UnityEngine.Random.value * 2 - 1)) : from;

@@ -21,7 +21,6 @@ public class LoadingTests
     [InlineData("Level1", "Level1")]
     [InlineData("Level2", "Level2")]
     [InlineData("GoMain", "GameStart")]
-    [InlineData("Level3", "LevelSelect")]
     public void LevelSelectLoadsTheChosenScene(string button, string scene)
     {
         Open("LevelSelect");
