@@ -33,6 +33,18 @@ public class LevelTests
         Assert.False(Sound("Sound").isPlaying);
         Assert.Equal(0, Sound("Sound").volume);
         Assert.Equal(1, Sound("SoundJump").volume);
+        Send("LoseMenu", "GamePause");
+        Send("LoseMenu", "RunGameAgain");
+        Assert.False(Sound("Sound").isPlaying);
+        Hit("Enemy");
+        Send("LoseMenu", "ALiveBtn");
+        Assert.False(Sound("Sound").isPlaying);
+        PlayerPrefs.SetInt("FreeChance", 0);
+        AndroidJavaObject.buyAnswer = "success";
+        Frames(361);
+        Hit("Enemy");
+        Send("LoseMenu", "ALiveBtn");
+        Assert.False(Sound("Sound").isPlaying);
         Open("GameStart");
         Send("GameStart", "Sound");
         Send("GameStart", "SettingBtn");
@@ -246,9 +258,13 @@ public class LevelTests
     [Fact]
     public void LeavingTheScreenOpensTheReviveBox()
     {
+        Hit("Star");
         Find("Player").transform.position = new Vector3(-501, 174, -1);
         Frames(1);
         Assert.Equal(new Vector3(0, 0, -4), At("LoseMenu"));
+        Send("LoseMenu", "SkipBtn");
+        Frames(1);
+        Assert.Equal("2", Text("ScoreTextMesh"));
     }
 
     [Fact]

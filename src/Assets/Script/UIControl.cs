@@ -43,7 +43,8 @@ public class UIControl : MonoBehaviour
         Debug.Log("run Game");
         GameObject.Find("PauseBack").transform.position = new Vector3(0, 800, -2);
         Time.timeScale = 1;
-        GameObject.Find("Sound").GetComponent<AudioSource>().Play();
+        if (PlayerInfo.GetInstance().IsPlaySound)
+            GameObject.Find("Sound").GetComponent<AudioSource>().Play();
         GameObject map = GameObject.Find("Map").GetComponent<MapChange>().CurMap;
         map.GetComponent<MapControl>().IsActive = true;
     }
@@ -85,7 +86,8 @@ public class UIControl : MonoBehaviour
         if (buymsg.Equals("success"))
         {
             Time.timeScale = 1;
-            GameObject.Find("Sound").GetComponent<AudioSource>().Play();
+            if (PlayerInfo.GetInstance().IsPlaySound)
+                GameObject.Find("Sound").GetComponent<AudioSource>().Play();
             GameObject.Find("Player").transform.position = new Vector3(-290, 174, -1);
             GameObject.Find("LoseMenu").transform.position = new Vector3(0, -500, 0);
             GameObject.Find("Player").GetComponent<Player>().IsALiveTime = true;
@@ -109,7 +111,8 @@ public class UIControl : MonoBehaviour
         {
             PlayerInfo.GetInstance().SubFreeChance();
             Time.timeScale = 1;
-            GameObject.Find("Sound").GetComponent<AudioSource>().Play();
+            if (PlayerInfo.GetInstance().IsPlaySound)
+                GameObject.Find("Sound").GetComponent<AudioSource>().Play();
             GameObject.Find("Player").transform.position = new Vector3(-290, 174, -1);
             GameObject.Find("LoseMenu").transform.position = new Vector3(0, -500, 0);
             GameObject.Find("Player").GetComponent<Player>().IsALiveTime = true;

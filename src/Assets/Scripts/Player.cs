@@ -374,6 +374,7 @@ public class Player : MonoBehaviour {
 	{
 		if(m_transform.position.x < -500)
 		{
+			PlayerInfo.GetInstance().m_curStarCount = m_starCount;
 			ALiveBox();
 		}
 	}
