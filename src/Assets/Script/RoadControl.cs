@@ -141,13 +141,13 @@ public class RoadControl : MonoBehaviour
             switch(nType)
             {
                 case (int)PlayerInfo.ToolType.Speed:
-                    tra = Instantiate(m_SpeedUp) as Transform;
+                    tra = Instantiate(m_SpeedUp);
                     break;
                 case (int)PlayerInfo.ToolType.JumpCount:
-                    tra = Instantiate(m_JumpCon) as Transform;
+                    tra = Instantiate(m_JumpCon);
                     break;
                 case (int)PlayerInfo.ToolType.Bigger:
-                    tra = Instantiate(m_Bigger) as Transform;
+                    tra = Instantiate(m_Bigger);
                     break;
             }
 

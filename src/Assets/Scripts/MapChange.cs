@@ -35,8 +35,6 @@ public class MapChange : MonoBehaviour {
 		BGWinter = GameObject.Find("WinterPlane");
 		BGDryLand = GameObject.Find("DryLandPlane");
 		
-		float iTmp;
-		iTmp = Random.value;
 		UseMapSpring();
 		
 	}
