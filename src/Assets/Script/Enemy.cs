@@ -3,7 +3,7 @@ using UnityEngine;
 public class Enemy : MonoBehaviour
 {
     GameObject m_gameObject = null;
-    public int m_nActonType = 0;//0:horizon, 1:sherticaicon
+    public int m_nActonType = 0;//0:horizon, 1:vertical
 
 	// Use this for initialization
 	void Start ()

@@ -134,11 +134,10 @@ public class RoadControl : MonoBehaviour
             star.gameObject.GetComponent<star>().Show();
         }
 
-        foreach (ToolPos tDI in ToolList)
+        foreach (ToolPos tool in ToolList)
         {
-            int nType = tDI.Type;
             Transform tra = null;
-            switch(nType)
+            switch(tool.Type)
             {
                 case (int)PlayerInfo.ToolType.Speed:
                     tra = Instantiate(m_SpeedUp);
@@ -151,7 +150,7 @@ public class RoadControl : MonoBehaviour
                     break;
             }
 
-            tra.localPosition = tDI.Pos;
+            tra.localPosition = tool.Pos;
             tra.parent = m_transform;
         }
     }
